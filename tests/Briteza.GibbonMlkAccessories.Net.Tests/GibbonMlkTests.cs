@@ -51,24 +51,25 @@ namespace Briteza.GibbonMlkAccessories.Net.Tests
         public void GetHardwareInfoReadsTheBoardStrings ()
         {
             var info = this.CreateInitialized ().GetHardwareInfo ();
+            var board = this._device.BoardStrings;
 
-            Assert.Equal (this._device.BoardStrings[OEM_BOARD_NAME], info.ProductName);
-            Assert.Equal (this._device.BoardStrings[BIOS_VERSION], info.BiosVersion);
-            Assert.Equal (this._device.BoardStrings[SDK_VERSION], info.SdkVersion);
-            Assert.Equal (this._device.BoardStrings[FW_VERSION], info.EcVersion);
+            Assert.Equal (board[OEM_BOARD_NAME], info.ProductName);
+            Assert.Equal (board[BIOS_VERSION], info.BiosVersion);
+            Assert.Equal (board[SDK_VERSION], info.SdkVersion);
+            Assert.Equal (board[FW_VERSION], info.EcVersion);
         }
 
         [Fact]
         public void GetBatteryInfoReadsTheBattery ()
         {
             var info = this.CreateInitialized ().GetBatteryInfo ();
+            var data = this._device.BatteryData;
 
             Assert.Equal (this._device.BatterySerialNumber, info.SerialNumber);
-            Assert.Equal (this._device.BatteryData[BATTERY_CYCLECOUNT], info.CycleCount);
-            Assert.Equal (this._device.BatteryData[BATTERY_DESIGN_CAPACITY], info.DesignCapacity);
-            Assert.Equal (this._device.BatteryData[BATTERY_FUll_CHARGE_CAPACITY], info.FullChargeCapacity);
-            Assert.Equal (this._device.BatteryData[BATTERY_RELATIVE_STATE_OF_CHARGE_PERCENTAGE],
-                          info.RemainingPercentage);
+            Assert.Equal (data[BATTERY_CYCLECOUNT], info.CycleCount);
+            Assert.Equal (data[BATTERY_DESIGN_CAPACITY], info.DesignCapacity);
+            Assert.Equal (data[BATTERY_FUll_CHARGE_CAPACITY], info.FullChargeCapacity);
+            Assert.Equal (data[BATTERY_RELATIVE_STATE_OF_CHARGE_PERCENTAGE], info.RemainingPercentage);
         }
 
         [Theory]
