@@ -17,7 +17,7 @@ namespace Briteza.GibbonMlkAccessories.Net
     {
         #region Private helpers
 
-        private USDKDotNet.Libs.FUNCID_DEVICE_ENABLE ToSdkDevice (GibbonMlkAudioDevice device)
+        private FUNCID_DEVICE_ENABLE ToSdkDevice (GibbonMlkAudioDevice device)
         {
             if (device == GibbonMlkAudioDevice.InternalSpeaker)
             {
